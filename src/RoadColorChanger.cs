@@ -10,33 +10,6 @@ using UnityEngine;
 namespace RoadColorChanger
 {
     /// <summary>
-    /// The numeric values index the per-class option arrays (RemoveMarkings, CleanRoads,
-    /// RemoveZebraCrossings), so Tiny reads slot 0 and Highway reads slot 5. Count is the loop
-    /// bound in ChangeAllColors and also the value GetRoadType returns when no class matches.
-    /// </summary>
-    public enum RoadType
-    {
-        Tiny = 0,
-        Small = 1,
-        SmallHeavy = 2,
-        Medium = 3,
-        Large = 4,
-        Highway = 5,
-        Count = 6,
-    }
-
-    /// <summary>
-    /// Picks which bus-stop texture variant a decoration road segment gets. None selects the plain
-    /// segment slots.
-    /// </summary>
-    public enum BusStopSegment
-    {
-        None = 0,
-        Side = 1,
-        Both = 2,
-    }
-
-    /// <summary>
     /// Loads the replacement images, swaps the "_APRMap" texture on road prefabs, and recolours
     /// roads by class when a city loads.
     /// </summary>
@@ -114,8 +87,8 @@ namespace RoadColorChanger
         }
         /// <summary>
         /// The order matters. Textures must be in the dictionary before SetAllPrefabTextures reads
-        /// it, and colours are applied after the textures. Arrow removal runs last and only when
-        /// its first option slot is set.
+        /// it, and colours are applied after the textures. Arrow and random prop removal runs last and only
+        /// when the first slot of either option is set.
         /// </summary>
         public void OnLevelLoaded()
         {
@@ -126,7 +99,7 @@ namespace RoadColorChanger
 
             ChangeAllColors();
 
-            if (Mod.Options.RemoveArrows[0])
+            if (Mod.Options.RemoveArrows[0] || Mod.Options.RemoveRandomProps[0])
                 Remover.Remove();
         }
 
