@@ -22,9 +22,7 @@ namespace RoadColorChanger
         /// </summary>
         internal static string GetResourcesPath()
         {
-            var pluginsinfo = PluginManager.instance.GetPluginsInfo();
-
-            foreach (var info in pluginsinfo)
+            foreach (var info in PluginManager.instance.GetPluginsInfo())
             {
                 if (File.Exists(Path.Combine(info.modPath, "RoadColorChanger.dll")))
                 {
@@ -117,13 +115,13 @@ namespace RoadColorChanger
                 {
                     if (Mod.isNExt2Enabled)
                     {
-                        ChangeColor((RoadType)i);
+                        ChangeColor(roadType);
                     }
 
                     continue;
                 }
 
-                ChangeColor((RoadType)i);
+                ChangeColor(roadType);
             }
         }
         /// <summary>
@@ -561,7 +559,7 @@ namespace RoadColorChanger
             var length = NetManager.instance.m_nodes.m_buffer.Length;
             for (ushort nodeId = 0; nodeId < length; ++nodeId)
             {
-                var node = NetManager.instance.m_nodes.m_buffer[(int)nodeId];
+                var node = NetManager.instance.m_nodes.m_buffer[nodeId];
 
                 if (node.m_flags == NetNode.Flags.None)
                     continue;
@@ -605,7 +603,7 @@ namespace RoadColorChanger
         internal void SetAllPrefabTextures()
         {
             // Null entries are filtered out here. SetPrefabTextures also returns early on null.
-            var roadNetInfo = Resources.FindObjectsOfTypeAll<NetInfo>().AsEnumerable().Where(p => p != null);
+            var roadNetInfo = Resources.FindObjectsOfTypeAll<NetInfo>().Where(p => p != null);
 
             foreach (var networkInfo in roadNetInfo)
             {
