@@ -556,8 +556,8 @@ namespace RoadColorChanger
 
             // The node buffer is walked in full. Slots whose flags are None are unused and are
             // skipped.
-            var length = NetManager.instance.m_nodes.m_buffer.Length;
-            for (ushort nodeId = 0; nodeId < length; ++nodeId)
+            var nodeBufferLength = NetManager.instance.m_nodes.m_buffer.Length;
+            for (ushort nodeId = 0; nodeId < nodeBufferLength; ++nodeId)
             {
                 var node = NetManager.instance.m_nodes.m_buffer[nodeId];
 
@@ -578,8 +578,8 @@ namespace RoadColorChanger
             // Called once after the loop to push the new colours for all nodes.
             NetManager.instance.UpdateNodeColors();
 
-            var length2 = NetManager.instance.m_segments.m_buffer.Length;
-            for (ushort segmentId = 0; segmentId < length2; ++segmentId)
+            var segmentBufferLength = NetManager.instance.m_segments.m_buffer.Length;
+            for (ushort segmentId = 0; segmentId < segmentBufferLength; ++segmentId)
             {
                 // The same pattern as the nodes. Unused segment slots are skipped, and the
                 // renderer of each matching segment is refreshed.
