@@ -39,14 +39,13 @@ namespace RoadColorChanger {
 		}
 
         /// <summary>
-        /// Each array holds one flag per road category, six entries; the serializer writes them as
-        /// XML lists.
+        /// Each array holds one flag per road category; the serializer writes them as XML lists.
         /// </summary>
-        public bool[] RemoveArrows = new bool[6];
-        public bool[] RemoveRandomProps = new bool[6];
-        public bool[] CleanRoads = new bool[6];
-        public bool[] RemoveZebraCrossings = new bool[6];
-        public bool[] RemoveMarkings = new bool[6];
+        public bool[] RemoveArrows = new bool[(int)RoadType.Count];
+        public bool[] RemoveRandomProps = new bool[(int)RoadType.Count];
+        public bool[] CleanRoads = new bool[(int)RoadType.Count];
+        public bool[] RemoveZebraCrossings = new bool[(int)RoadType.Count];
+        public bool[] RemoveMarkings = new bool[(int)RoadType.Count];
 
         public bool Monochrome = false;
 
